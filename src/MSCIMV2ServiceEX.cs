@@ -8,6 +8,7 @@ namespace WMIService {
 public class MSCIMV2ServiceEX
 {
     private ManagementScope scope;
+    private ManagementBaseObject computerSystem;
 
     /// <summary>
     /// Opens a scope on \\host\root\cimv2; an empty host is this machine and an empty user means
@@ -43,12 +44,12 @@ public class MSCIMV2ServiceEX
     }
 
     /// <summary>
-    /// The machine's Win32_ComputerSystem instance; a failed query throws.
+    /// The machine's Win32_ComputerSystem instance, queried once; a failed query throws.
     /// </summary>
     private ManagementBaseObject GetComputerSystem()
     {
         ObjectQuery query = new ObjectQuery("SELECT Manufacturer, Model FROM Win32_ComputerSystem");
-        return new ManagementObjectSearcher(scope, query).Get().Cast<ManagementBaseObject>().First();
+        return computerSystem ??= new ManagementObjectSearcher(scope, query).Get().Cast<ManagementBaseObject>().First();
     }
 }
 }
